@@ -13,6 +13,7 @@ public class Loading : MonoBehaviour
     void Start()
     {
         isloading= false;
+        StartCoroutine("OnLoad");
     }
 
     void Update()

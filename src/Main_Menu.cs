@@ -29,9 +29,9 @@ public class Main_Menu : MonoBehaviour
         {
             PlayerPrefs.SetInt("Lock_level", PlayerPrefs.GetInt("Level"));
         }
-        // This unlocks buttons at indices 0 to Level-2, so Level 3 unlocks the first two. A Level
-        // of 0 or 1 unlocks none. Both arrays need at least Level-1 entries.
-        for (int i = 0; i < PlayerPrefs.GetInt("Level")-1; i++)
+        // This unlocks buttons at indices 0 to Lock_level-2, so Lock_level 3 unlocks the first two. A
+        // Lock_level of 0 or 1 unlocks none. Both arrays need at least Lock_level-1 entries.
+        for (int i = 0; i < PlayerPrefs.GetInt("Lock_level")-1; i++)
         {
             lvl_btns[i].interactable = true;
             lock_btns[i].SetActive(false);
