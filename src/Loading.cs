@@ -8,24 +8,24 @@ public class Loading : MonoBehaviour
 
 
     public Slider loading_Slider;
-    bool isloading;
+    bool isFilled;
 
     void Start()
     {
-        isloading= false;
+        isFilled= false;
         StartCoroutine("OnLoad");
     }
 
     void Update()
     {
-        if(!isloading)
+        if(!isFilled)
         {
             // The slider fills at 0.3 per second and stops once it reaches 0.95. From zero that
             // takes about 3.2 seconds.
             loading_Slider.value += Time.deltaTime*0.3f;
             if(loading_Slider.value >= 0.95f)
             {
-                isloading = true;
+                isFilled = true;
             }
         }
     }
